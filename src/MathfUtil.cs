@@ -271,7 +271,7 @@ public static class MathfUtil
     /// <param name="max"></param>
     /// <param name="min"></param>
     /// <returns></returns>
-    public static float Normalized(float originalValue, float max, float min)
+    public static float Normalized(float originalValue, float max, float min = 0)
     {
         // Values above max are clamped, so the result is at most 1.
         if (originalValue > max)

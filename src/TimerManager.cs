@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class TimerUitl
 {
-    public static Timer OnComplete(this Timer tr,Action action)
+    public static Timer OnComplete(this Timer tr,Action action = null)
     {
         tr._onTimerComplete(action);
         return tr;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks where PlayerRole hangs a weapon effect.
+/// </summary>
+public class WeaponRoot : MonoBehaviour
+{
+}
