@@ -57,6 +57,7 @@ public class DoubleKey
         if (m_IsKeyDown) m_IsKeyDown = false;
         if (m_IsKeyUp) m_IsKeyUp = false;
         if (m_IsKey) m_IsKey = false;
+        m_CD.Update();
 
 
         if (Input.GetKeyDown(m_KeyCode))
