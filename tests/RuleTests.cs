@@ -217,8 +217,24 @@ public class RuleTests
         Assert.False(first.gameObject.activeSelf);
         Assert.Same(first, pool.CreatEff("Prefabs/Effects/CommonJump"));
 
+        // A skill kill makes a hit effect and a score number; a weak hero makes a fart cloud.
         Play.Round();
+        GameManager.Instance.m_MaxEnemyCount = 1;
+        UIManager.Instance.SetAngerKill(100);
+        Play.Spawn(0.8f);
+        Play.Do("tap F", "wait 5", "down Space", "wait 0.7");
+        Assert.Single(Engine.Objects<Farteff>());
+        Play.Do("wait 3");
+        Assert.Empty(Engine.Objects<ParticleAutoDestruction>());
+        Assert.Empty(Engine.Objects<EnemyLostHp>());
+        Assert.Empty(Engine.Objects<Farteff>());
+        Transform lostHp = pool.CreatEff("Prefabs/Effects/EnemyLostHp");
+        Assert.Contains("(Clone)", lostHp.name);
+        Assert.Single(Engine.Objects<EnemyLostHp>());
+
+        GameManager.Instance.m_MaxEnemyCount = 2;
         GameManager.Instance.CreatEnemy();
+        Assert.Single(Engine.Objects<EnemyRoleN>());
         pool.DestoryAllEnemy();
         Assert.Empty(Engine.Objects<EnemyRoleN>());
     }
