@@ -80,7 +80,7 @@ namespace UnityEngine
         }
 
         /// <summary>A pointer reaches the object only when it is active and no CanvasGroup above blocks raycasts.</summary>
-        public static bool IsReachable(Selectable target)
+        private static bool IsReachable(Selectable target)
         {
             if (!target.gameObject.activeInHierarchy) return false;
             for (Transform t = target.transform; t != null; t = t.parent)

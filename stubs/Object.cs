@@ -40,7 +40,7 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new System.Collections.Generic.Dictionary<Object, Object>();
-            GameObject copy = Engine.Clone(source, map);
+            Engine.Clone(source, map);
             return (T)map[original];
         }
 

@@ -83,11 +83,7 @@ public class JobTests
     [Fact]
     public void ParryAndHeavyCounterKillForScoreComboAndRage()
     {
-        Play.Start();
-        Play.Round();
-        EnemyRoleN enemy = Play.Spawn(0.9f);
-        Play.Until(() => enemy.GetCurState() == E_AniState.AtkHeavy);
-        Play.Do("down Space");
+        EnemyRoleN enemy = Play.GuardAgainstStrike(0.9f);
         Play.Until(() => PlayerRole.Instance.GetCurState() == E_AniState.Def);
         Assert.Equal(E_AniState.Def, enemy.GetCurState());
         Assert.Equal(0.3f, Time.timeScale);
@@ -107,11 +103,7 @@ public class JobTests
     [Fact]
     public void FastCounterKillsAndAnExpiredGuardLeavesTheHeroWeak()
     {
-        Play.Start();
-        Play.Round();
-        EnemyRoleN enemy = Play.Spawn(0.9f);
-        Play.Until(() => enemy.GetCurState() == E_AniState.AtkHeavy);
-        Play.Do("down Space");
+        EnemyRoleN enemy = Play.GuardAgainstStrike(0.9f);
         Play.Until(() => PlayerRole.Instance.GetCurState() == E_AniState.Def);
         Play.Do("tap A");
         Assert.Equal(E_AniState.AtkFast, PlayerRole.Instance.GetCurState());
@@ -156,7 +148,8 @@ public class JobTests
 
         UIManager.Instance.SetAngerKill(100);
         EnemyRoleN left = Play.Spawn(-0.8f), right = Play.Spawn(0.8f);
-        Play.Do("tap F");
+        // The on-screen skill button casts it as F does.
+        Play.Do("press FightPanel/Down/Skill", "release FightPanel/Down/Skill");
         Assert.Equal(E_AniState.Skill, PlayerRole.Instance.GetCurState());
         Play.Until(() => left.GetCurState() == E_AniState.Die && right.GetCurState() == E_AniState.Die, 3);
         Assert.True(left.transform.position.x < 82.7f && right.transform.position.x > 84.3f);

@@ -58,6 +58,17 @@ public static class Play
         return enemy;
     }
 
+    /// <summary>A new round, an enemy at dx from the hero, and the hero guarding as its strike begins.</summary>
+    public static EnemyRoleN GuardAgainstStrike(float dx)
+    {
+        Start();
+        Round();
+        EnemyRoleN enemy = Spawn(dx);
+        Until(() => enemy.GetCurState() == E_AniState.AtkHeavy);
+        Do("down Space");
+        return enemy;
+    }
+
     public static string Panel()
     {
         string status = Commands.Status();

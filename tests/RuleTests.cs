@@ -194,11 +194,7 @@ public class RuleTests
     [Fact]
     public void AGuardFacingAwayFromTheStrikerIsNoParry()
     {
-        Play.Start();
-        Play.Round();
-        EnemyRoleN enemy = Play.Spawn(-0.9f);
-        Play.Until(() => enemy.GetCurState() == E_AniState.AtkHeavy);
-        Play.Do("down Space");
+        EnemyRoleN enemy = Play.GuardAgainstStrike(-0.9f);
         Play.Until(() => PlayerRole.Instance.Hp < 3 || PlayerRole.Instance.GetCurState() == E_AniState.Def, 2);
         Assert.Equal(2, PlayerRole.Instance.Hp);
         Assert.Equal(E_AniState.AtkHeavy, enemy.GetCurState());
