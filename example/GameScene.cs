@@ -23,6 +23,8 @@ public static class GameScene
     {
         BuildObjects();
         GameObject hero = Role("CtrHero", new Vector3(83.5f, 0, 0), "Idle", "Dash", "DefReady", "Def", "Weak", "AtkHeavy", "AtkFast", "Die");
+        // A fast attack's clip ends before the counter's move arrives (about 0.4 s).
+        hero.GetComponent<Animator>().AddClip(Clip("AtkFast", 0.3f));
         hero.AddComponent<SphereCollider>().isTrigger = true;
         Role role = hero.AddComponent<Role>();
         role.m_Dash = Sounds("dash");

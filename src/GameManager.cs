@@ -215,6 +215,10 @@ public class GameManager : MonoBehaviour
         {
             UIManager.Instance.GetMainPanel().SetAddKillNew(true);
         }
+        else
+        {
+            UIManager.Instance.GetMainPanel().SetAddKillNew(false);
+        }
 
         int lastKiloton = Singleton<SaveManager>.Instance.LoadKilotonNum();
         if (ScoreManager.Instance.GetKillEnemy() >= ScoreManager.Instance.GetKilotonNum())

@@ -316,7 +316,7 @@ public static class MathfUtil
         List<T> newList = new List<T>();
         foreach (T item in ListT)
         {
-            newList.Insert(random.Next(newList.Count), item);
+            newList.Insert(random.Next(newList.Count + 1), item);
         }
         return newList;
     }
@@ -334,7 +334,7 @@ public static class MathfUtil
         int RandValue = 0;                                                                                    //声明交换变量
         for (int i = 0; i < mylist.Count; i++)
         {
-            RandKey = ran.Next(0, mylist.Count - 1);                                                                    //产生随机数(列表长度)
+            RandKey = ran.Next(0, mylist.Count);                                                                       //产生随机数(列表长度)
             if (RandKey != i)                                                                                      //如果不相同
             {
                 RandValue = mylist[i];                                                                             //随机交换

@@ -190,6 +190,7 @@ public class JobTests
         Assert.Equal("Main", Play.Panel());
         Assert.Equal(1, PlayerPrefs.GetInt("HandMaster_AddKill"));
         Assert.False(GameScene.UIRoot.Find("MainPanel/BestScore/New").gameObject.activeSelf);
+        Assert.False(GameScene.UIRoot.Find("MainPanel/AddKill/New").gameObject.activeSelf);
         Assert.Contains("number=5", Play.Do("look MainPanel/BestScore/Score"));
     }
 
