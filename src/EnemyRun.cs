@@ -42,6 +42,7 @@ public class EnemyRun : RoleState
         if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit, 0.6f))
         {
             Role.ChangeState(E_AniState.Walk);
+            return;
         }
         // Stopping range is borrowed from the heavy-attack state's m_AtkDis so the run ends
         // exactly where an attack can land.
@@ -59,6 +60,7 @@ public class EnemyRun : RoleState
         if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit2, 0.6f))
         {
             Role.ChangeState(E_AniState.Walk);
+            return;
         }
         // Keeps the footstep loop in step with the effect-sound setting while running.
         if (SoundManager.instance.IsCanPlayEffSound() && !As.isPlaying)

@@ -40,7 +40,7 @@ public class Farteff : MonoBehaviour
     }
     public void Show()
     {
-        this.gameObject.SetActive(false);
+        this.gameObject.SetActive(true);
     }
 
     private void OnDrawGizmos()

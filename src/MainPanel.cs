@@ -175,7 +175,7 @@ public class MainPanel : MonoBehaviour {
     }
     /// <summary>
     /// isMusicEff is the setting before the toggle, so !isMusicEff is the new state. StopAll runs
-    /// when effects are switched on, and the click sound plays after it.
+    /// when effects are switched off, and the click sound plays after it.
     /// </summary>
     void OnEffMusicClick()
     {
@@ -184,7 +184,7 @@ public class MainPanel : MonoBehaviour {
         SetMusicEffBtn();
         SoundManager.instance.m_IsCanPlayEffSound = !isMusicEff;
         SoundManager.instance.SetCanPalyEff(!isMusicEff);
-        if (!isMusicEff) {
+        if (isMusicEff) {
             SoundManager.instance.StopAll();
         }
         SoundManager.instance.PlayBtnClick();

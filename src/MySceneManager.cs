@@ -19,9 +19,8 @@ public class MySceneManager : MonoBehaviour
 	
 	public void LoadScene(string name)
 	{
-		// Loaded additively with activation held back, so the current scene stays until Jump is
-		// called.
-		asyncScene = SceneManager.LoadSceneAsync(name ,LoadSceneMode.Additive);
+		// Loaded with activation held back, so the current scene stays until Jump is called.
+		asyncScene = SceneManager.LoadSceneAsync(name ,LoadSceneMode.Single);
 		asyncScene.allowSceneActivation = false;       
 		StartCoroutine(LoadSceneAsync(name ));
 	} 

@@ -680,8 +680,9 @@ public class PlayerRole : RoleBase
     }
     public bool IsShowHitEff()
     {
-        // Reads key 0 of m_HitEffDic, so it throws if that key has not been added.
-        return m_HitEffDic[0].gameObject.activeSelf;
+        // False while key 0 of m_HitEffDic has not been added.
+        ParticleSystem hitEff;
+        return m_HitEffDic.TryGetValue(0, out hitEff) && hitEff.gameObject.activeSelf;
     }
     public void ShowHitEff(int num)
     {

@@ -22,8 +22,7 @@ public class PlayerSkill : RoleState
     private Timer m_FartRandTimer;
     public override void OnEnter()
     {
-        // The duration is fixed at 4 seconds. The SkillTimer field is not read here.
-        m_SkillTimer = new Timer(4f);
+        m_SkillTimer = new Timer(SkillTimer);
         TimerUitl.OnComplete(m_SkillTimer, OnSkillEnd);
         m_SkillTimer.Start();
         // The hero is lifted by Hight while spinning. OnExit puts y back to 0.
@@ -115,10 +114,10 @@ public class PlayerSkill : RoleState
         Collider[] colliders = Physics.OverlapSphere(transform.position + new Vector3(0, 0.5f, 0), HitVoteDis);
         for (int i = 0; i < colliders.Length; i++)
         {
-            // Assumes every collider in range carries EnemyRoleN.
             EnemyRoleN enemy = colliders[i].GetComponent<EnemyRoleN>();
-            // Each enemy is repelled once until it leaves the Repel state.
-            if (enemy.GetCurState() != E_AniState.Repel)
+            // Colliders without EnemyRoleN are skipped. Each enemy is repelled once until it
+            // leaves the Repel state.
+            if (enemy != null && enemy.GetCurState() != E_AniState.Repel)
             {
                 enemy.ChangeState(E_AniState.Repel);
                 PlayerRole.Instance.ShowAtkEff(1);

@@ -26,7 +26,7 @@ public class RoleSound:MonoBehaviour
 
     /// <summary>
     /// Maps animation states to clip lists. Only lists assigned in the Inspector are added, and
-    /// PlaySound ignores any other state.
+    /// PlaySound ignores any other state and any empty list.
     /// </summary>
     private Dictionary<E_AniState, List<AudioClip>> m_Clip;
 
@@ -35,7 +35,7 @@ public class RoleSound:MonoBehaviour
         // Each state is added once. Dictionary.Add throws on a duplicate key, so a new state needs
         // its own key.
         m_Clip=new Dictionary<E_AniState, List<AudioClip>>();
-        // An empty list passes these null checks, so every assigned list needs at least one clip.
+        // An empty list passes these null checks, and PlaySound skips it.
         if (m_RunClip!=null)
         {
             m_Clip.Add(E_AniState.Run, m_RunClip);
@@ -80,7 +80,7 @@ public class RoleSound:MonoBehaviour
 
     public void PlaySound(E_AniState state)
     {
-        if (m_Clip.ContainsKey(state))
+        if (m_Clip.ContainsKey(state) && m_Clip[state].Count > 0)
         {
             // The int overload of Random.Range excludes the max, so num runs from 0 to Count-1.
             int num= UnityEngine.Random.Range(0, m_Clip[state].Count);

@@ -93,17 +93,17 @@ public class SoundManager : MonoBehaviour
             if(VfxSound[i].isPlaying==false)
             {
                 VfxSound[i].clip = Resources.Load<AudioClip>(path);
-                VfxSound[i].loop = false;
+                VfxSound[i].loop = isLoop;
                 VfxSound[i].volume = 1f;
                 VfxSound[i].Play();
                 return;
             }
         }
-        // When every pooled source is busy a new one is added, so the pool only grows. This new
-        // source is played without a clip assigned.
+        // When every pooled source is busy a new one is added, so the pool only grows.
         AudioSource sound = gameObject.AddComponent<AudioSource>();
         sound.playOnAwake = false;
         sound.loop = isLoop;
+        sound.clip = Resources.Load<AudioClip>(path);
 
         VfxSound.Add(sound);
         sound.Play();
@@ -134,6 +134,7 @@ public class SoundManager : MonoBehaviour
         AudioSource sound = gameObject.AddComponent<AudioSource>();
         sound.playOnAwake = false;
         sound.loop = false;
+        sound.clip = path;
 
         VfxSound.Add(sound);
         sound.Play();

@@ -95,6 +95,8 @@ public class Timer
     {
         m_Timer = 0;
         m_Start = true;
+        if (m_OnStart != null)
+            m_OnStart();
     }
 
     public void Pause()
@@ -139,6 +141,8 @@ public class Timer
     public void Stop()
     {
         m_Start = false;
+        if (m_OnStop != null)
+            m_OnStop();
     }
 
     /// <summary>

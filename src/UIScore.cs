@@ -91,6 +91,7 @@ public class UIScore:MonoBehaviour
         {
             Number[i].sprite = m_Sprite[int.Parse(m_TargetNum.ToString()[i].ToString())];
         }
+        ShowNumBer(m_CurNum);
     }
 
     private void SetColor(Color32 color)

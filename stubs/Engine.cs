@@ -193,6 +193,13 @@ namespace UnityEngine
                 }
                 else if (operation.allowSceneActivation)
                 {
+                    if (operation.m_Single)
+                    {
+                        foreach (GameObject root in s_Roots.ToArray())
+                        {
+                            if (!root.m_DontDestroy) Object.Destroy(root);
+                        }
+                    }
                     Loading = true;
                     s_Scenes[operation.m_Scene]();
                     Load();

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         internal bool m_InScene;
+        internal bool m_DontDestroy;
         public string tag = "Untagged";
 
         public GameObject(string name) : this(name, true)

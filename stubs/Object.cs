@@ -46,6 +46,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
+            (target as GameObject ?? ((Component)target).gameObject).m_DontDestroy = true;
         }
 
         public static void Destroy(Object obj)

@@ -1,5 +1,6 @@
 // Stand-in for the engine's scene loading (not the engine itself): the example registers scene builders by
-// name; progress stops at 0.9 until allowSceneActivation, then the next frame builds the scene.
+// name; progress stops at 0.9 until allowSceneActivation, then the next frame builds the scene. A Single
+// load first destroys the scene's roots, except those marked by DontDestroyOnLoad.
 namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
@@ -8,6 +9,7 @@ namespace UnityEngine
         public float progress;
         public bool isDone;
         internal string m_Scene;
+        internal bool m_Single;
     }
 }
 
@@ -15,6 +17,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
+        Single,
         Additive
     }
 
@@ -27,7 +30,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + sceneName + "' is not registered");
                 return null;
             }
-            var operation = new AsyncOperation { m_Scene = sceneName };
+            var operation = new AsyncOperation { m_Scene = sceneName, m_Single = mode == LoadSceneMode.Single };
             Engine.s_Loads.Add(operation);
             return operation;
         }

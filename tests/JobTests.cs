@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -12,6 +13,13 @@ public class JobTests
     {
         Play.Start(false, "HandMaster_BestScore=120", "HandMaster_BestKill=7", "HandMaster_AddKill=31", "HandMaster_KilotonNum=2", "HandMaster_DefHitNum=4");
         Assert.Equal("Main", Play.Panel());
+        // With every pooled source busy, a new source plays the effect, asked by path or by clip.
+        AudioClip shout = Resources.Load<AudioClip>("Sound/hero/shout1"), hit = new AudioClip("hit", 1);
+        for (int i = 0; i < 11; i++) SoundManager.instance.PlaySoundAsPath("Sound/hero/shout1");
+        SoundManager.instance.PlaySoundAsPath(hit);
+        AudioSource[] sources = SoundManager.instance.GetComponentsInChildren<AudioSource>();
+        Assert.Equal(11, sources.Count(s => s.isPlaying && s.clip == shout));
+        Assert.Contains(sources, s => s.isPlaying && s.clip == hit);
         Assert.Contains("number=120", Play.Do("look MainPanel/BestScore/Score"));
         Assert.Contains("number=7", Play.Do("look MainPanel/BestKill/Score"));
         Assert.Contains("number=31", Play.Do("look MainPanel/AddKill/Score"));
@@ -147,6 +155,10 @@ public class JobTests
         Assert.Equal(E_AniState.Idle, PlayerRole.Instance.GetCurState());
 
         UIManager.Instance.SetAngerKill(100);
+        // A die clip list left empty on the prefabs is skipped, and so is a collider in reach
+        // without EnemyRoleN, such as the ground.
+        foreach (EnemyRoleN prefab in GameManager.Instance.enemy) prefab.GetComponent<RoleSound>().m_DieClip = new List<AudioClip>();
+        new GameObject("Ground").AddComponent<SphereCollider>().transform.position = PlayerRole.Instance.transform.position;
         EnemyRoleN left = Play.Spawn(-0.8f), right = Play.Spawn(0.8f);
         // The on-screen skill button casts it as F does.
         Play.Do("press FightPanel/Down/Skill", "release FightPanel/Down/Skill");
@@ -250,8 +262,10 @@ public class JobTests
         Play.Do("wait 0.5");
         Assert.DoesNotContain(Engine.Objects<WeaponRoot>(), w => w.name == "Level2Root");
         loader.Jump();
-        Play.Do("wait 0.1");
+        Engine.Step(Play.Frame);
         Assert.Single(Engine.Objects<WeaponRoot>(), w => w.name == "Level2Root");
+        Assert.Empty(Engine.Objects<UIManager>());
+        Assert.Single(Engine.Objects<MySceneManager>());
     }
 
     [Fact]
