@@ -263,6 +263,7 @@ public class JobTests
         Assert.DoesNotContain(Engine.Objects<WeaponRoot>(), w => w.name == "Level2Root");
         loader.Jump();
         Engine.Step(Play.Frame);
+        Assert.Null(Engine.LastError);
         Assert.Single(Engine.Objects<WeaponRoot>(), w => w.name == "Level2Root");
         Assert.Empty(Engine.Objects<UIManager>());
         Assert.Single(Engine.Objects<MySceneManager>());
