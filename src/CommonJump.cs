@@ -16,14 +16,14 @@ public class CommonJump:MonoBehaviour
 
     public float Alpha;
 
-    private Timer m_DestoryTimer;
+    private Timer m_DestroyTimer;
 
     public SpriteRenderer sprite;
     private void Awake()
     {
-        m_DestoryTimer = TimerUitl.OnComplete(new Timer(2), () =>
+        m_DestroyTimer = TimerUtil.OnComplete(new Timer(2), () =>
         {
-            Singleton<CreatObjManager>.Instance.DestoryEff(transform.parent.transform);
+            Singleton<CreatObjManager>.Instance.DestroyEff(transform.parent.transform);
         });
     }
 
@@ -31,14 +31,14 @@ public class CommonJump:MonoBehaviour
     {
         // Only alpha changes each frame, so the sprite's RGB stays.
         sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Alpha);
-        m_DestoryTimer.Update();
+        m_DestroyTimer.Update();
     }
 
     private void OnEnable()
     {
         // OnEnable runs after Awake, so the timer exists. Restarting it gives a re-enabled effect
         // its full time again.
-        m_DestoryTimer.ResetStart();
+        m_DestroyTimer.ResetStart();
     }
 
     public void Show(JumpType type)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Makes enemies and effects from their prefabs. An effect handed back with DestoryEff is deactivated and
+/// Makes enemies and effects from their prefabs. An effect handed back with DestroyEff is deactivated and
 /// reused by the next CreatEff of the same path.
 /// </summary>
 public class CreatObjManager : Singleton<CreatObjManager>
@@ -43,12 +43,12 @@ public class CreatObjManager : Singleton<CreatObjManager>
         return free;
     }
 
-    public void DestoryEff(Transform eff)
+    public void DestroyEff(Transform eff)
     {
         eff.gameObject.SetActive(false);
     }
 
-    public void DestoryAllEnemy()
+    public void DestroyAllEnemy()
     {
         for (int i = 0; i < m_Enemys.Count; i++)
         {

@@ -18,7 +18,7 @@ public class DoubleKey
     {
         m_KeyCode = key;
         m_CD = new Timer(0.05f, false);
-        TimerUitl.OnComplete(m_CD, () => { m_IsKeyDown = true; ClearTouchCount(); });
+        TimerUtil.OnComplete(m_CD, () => { m_IsKeyDown = true; ClearTouchCount(); });
     }
 
     public bool GetKeyDouble()

@@ -31,7 +31,7 @@ public class EnemyDie : RoleState
         PlayAni(E_AniState.Die);
         if (IsPlayAniToComplete(E_AniState.Die))
         {
-            Singleton<CreatObjManager>.Instance.DestoryEff(transform);
+            Singleton<CreatObjManager>.Instance.DestroyEff(transform);
         }
     }
 }

@@ -12,7 +12,7 @@ public class EnemyIdle : RoleState
 
     public override void OnEnter()
     {
-        m_AtkTimer = TimerUitl.OnComplete(new Timer(m_AtkWaitTime), () => { Role.ChangeState(E_AniState.AtkHeavy); });
+        m_AtkTimer = TimerUtil.OnComplete(new Timer(m_AtkWaitTime), () => { Role.ChangeState(E_AniState.AtkHeavy); });
         m_AtkTimer.Start();
     }
 
@@ -27,7 +27,7 @@ public class EnemyIdle : RoleState
         {
             return;
         }
-        transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTragetDir() ? -1 : 1);
+        transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTargetDir() ? -1 : 1);
         if (Vector3.Distance(transform.position, PlayerRole.Instance.transform.position) > (Role.GetRoleState(E_AniState.AtkHeavy) as EnemyHeavyAtk).m_AtkDis)
         {
             Role.ChangeState(E_AniState.Run);

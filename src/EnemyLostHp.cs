@@ -21,13 +21,13 @@ public class EnemyLostHp:MonoBehaviour
         // Child 0 must hold the sign SpriteRenderer.
         m_Add = transform.GetChild(0).transform.GetComponent<SpriteRenderer>();
         m_Ani = transform.GetComponent<Animation>();
-        DestoryTimer = TimerUitl.OnComplete(new Timer(2), () =>
+        m_DestroyTimer = TimerUtil.OnComplete(new Timer(2), () =>
         {
-            Singleton<CreatObjManager>.Instance.DestoryEff(transform.parent.transform);
+            Singleton<CreatObjManager>.Instance.DestroyEff(transform.parent.transform);
         });
     }
 
-    private Timer DestoryTimer;
+    private Timer m_DestroyTimer;
 
     private void Update()
     {
@@ -38,7 +38,7 @@ public class EnemyLostHp:MonoBehaviour
         }
 
         m_Add.color = new Color(m_Add.color.r, m_Add.color.g, m_Add.color.b, Alpha);
-        DestoryTimer.Update();
+        m_DestroyTimer.Update();
     }
 
     private void Show(int score)
@@ -88,7 +88,7 @@ public class EnemyLostHp:MonoBehaviour
 
     public void ShowNumber(int num)
     {
-        DestoryTimer.ResetStart();
+        m_DestroyTimer.ResetStart();
         // Digit sprites are only ever added, never removed. Spare ones are hidden below.
         int dif = num.ToString().Length - m_Number.Count;
         if (dif > 0)

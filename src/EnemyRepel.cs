@@ -16,7 +16,7 @@ public class EnemyRepel : RoleState
     public override void OnEnter()
     {
         ScoreManager.Instance.SkillAddHit();
-        Vector3 dir = (Role as EnemyRoleN).IsTragetDir() ? Vector3.right : Vector3.left;
+        Vector3 dir = (Role as EnemyRoleN).IsTargetDir() ? Vector3.right : Vector3.left;
         m_Move = new MoveModel(transform, m_RepelDis, dir, m_RepelSpeed, m_RepelToTarget).OnComplete(() => { Role.ChangeState(E_AniState.Die); });
         m_Move.Start();
     }

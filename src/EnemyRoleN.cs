@@ -104,7 +104,7 @@ public class EnemyRoleN : RoleBase
     /// <summary>
     /// True when the hero is to its left.
     /// </summary>
-    public bool IsTragetDir()
+    public bool IsTargetDir()
     {
         return PlayerRole.Instance.transform.position.x < transform.position.x;
     }
@@ -114,7 +114,7 @@ public class EnemyRoleN : RoleBase
     /// </summary>
     public bool IsEyeToEye()
     {
-        int toHero = IsTragetDir() ? -1 : 1;
+        int toHero = IsTargetDir() ? -1 : 1;
         return GetDir() == toHero && PlayerRole.Instance.GetDir() == -toHero;
     }
 }

@@ -33,9 +33,9 @@ public class EnemyRun : RoleState
             Role.ChangeState(E_AniState.Idle);
             return;
         }
-        // Z scale of -1 mirrors the enemy when IsTragetDir is true, matching the left-hand move
+        // Z scale of -1 mirrors the enemy when IsTargetDir is true, matching the left-hand move
         // below.
-        transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTragetDir() ? -1 : 1);
+        transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTargetDir() ? -1 : 1);
         RaycastHit hit = new RaycastHit();
         // A hit within 0.6 units ahead means another body blocks the way, so the enemy falls back
         // to Walk.
@@ -54,7 +54,7 @@ public class EnemyRun : RoleState
         {
             PlayAni(E_AniState.Run);
         }
-        transform.Translate(((Role as EnemyRoleN).IsTragetDir() ? Vector3.left : Vector3.right) * Time.deltaTime * m_MoveSpeed);
+        transform.Translate(((Role as EnemyRoleN).IsTargetDir() ? Vector3.left : Vector3.right) * Time.deltaTime * m_MoveSpeed);
         RaycastHit hit2 = new RaycastHit();
         // Checked again after moving, since this frame's step may have closed the gap.
         if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit2, 0.6f))

@@ -17,7 +17,7 @@ public class EnemyWalk : RoleState
     {
         // One-shot timer; it only counts once started below, so Run is delayed rather than
         // immediate.
-        tmp = TimerUitl.OnComplete(new Timer(0.1f), () => { Role.ChangeState(E_AniState.Run); });
+        tmp = TimerUtil.OnComplete(new Timer(0.1f), () => { Role.ChangeState(E_AniState.Run); });
          m_ChangeRun = false;
     }
     public override void OnExit()
@@ -27,7 +27,7 @@ public class EnemyWalk : RoleState
     }
     public override void OnUpdate()
     {
-        transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTragetDir() ? -1: 1);
+        transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTargetDir() ? -1: 1);
         PlayAni(E_AniState.Walk);
         RaycastHit hit = new RaycastHit();
         if (!Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit, 0.6f))

@@ -11,9 +11,9 @@ public class FightPanel : MonoBehaviour
     MyButton m_RightBtn;
     MyButton m_DefBtn;
     
-    Button m_Puase;
+    Button m_Pause;
     MyButton m_SkillBtn;
-    Image m_AngetBar;
+    Image m_AngerBar;
     Tweener tr;
     UIAllScore m_KillNum;
     Image m_AngerMaxPowerBar;
@@ -36,9 +36,9 @@ public class FightPanel : MonoBehaviour
 
         // Every lookup here uses a path in the panel hierarchy; renaming or moving a child makes
         // Find return null and the GetComponent call throws.
-        m_Puase = this.transform.Find("Top/Pause").GetComponent<Button>();
-        m_Puase.onClick.AddListener(UIManager.Instance.ShowPause);
-        m_AngetBar = this.transform.Find("AngerBar/Bar").GetComponent<Image>();
+        m_Pause = this.transform.Find("Top/Pause").GetComponent<Button>();
+        m_Pause.onClick.AddListener(UIManager.Instance.ShowPause);
+        m_AngerBar = this.transform.Find("AngerBar/Bar").GetComponent<Image>();
         m_SkillBtn = this.transform.Find("Down/Skill").GetComponent<MyButton>();
         m_KillNum = this.transform.Find("Top/KillNum/Score").GetComponent<UIAllScore>();
         m_AngerAni = this.transform.Find("AngerBar/MaxPower").GetComponent<Animation>();
@@ -141,9 +141,9 @@ public class FightPanel : MonoBehaviour
     public  void Update()
     {
         // Rage from 0 to 100 maps onto a fill of 0 to 1, so 50 rage gives a half-filled bar.
-        m_AngetBar.fillAmount = MathfUtil.Normalized(UIManager.Instance.GetAngerKill(), 100f, 0f);
+        m_AngerBar.fillAmount = MathfUtil.Normalized(UIManager.Instance.GetAngerKill(), 100f, 0f);
         m_AngerMaxPowerBar.fillAmount = MathfUtil.Normalized(UIManager.Instance.GetAngerKill(), 100f, 0f);
-        if (m_AngetBar.fillAmount == 1)
+        if (m_AngerBar.fillAmount == 1)
         {
 
             // Comparing the sprite name keeps the icon swap and the animation start to the first

@@ -48,11 +48,11 @@ public class GameManager : MonoBehaviour
         m_RandomTimer = 1 + m_EnemyCreatTime[0];
         m_EnemyDic = new Dictionary<int, EnemyRoleN>();
         m_AllEnemy = new Dictionary<int, EnemyRoleN>();
-        m_CreatEnemyTimer = TimerUitl.OnComplete(new Timer(m_RandomTimer, true), () => { CreatEnemy(); });
+        m_CreatEnemyTimer = TimerUtil.OnComplete(new Timer(m_RandomTimer, true), () => { CreatEnemy(); });
         // Slow motion runs on real time so its own countdown is not stretched by the scale it
         // sets.
-        m_TimeScale = TimerUitl.OnComplete(new Timer(Instance.TimeTime[0], false), () => { Instance.SetGameTimeScale(1); });
-        m_TimeScale.SetUseRealyTime();
+        m_TimeScale = TimerUtil.OnComplete(new Timer(Instance.TimeTime[0], false), () => { Instance.SetGameTimeScale(1); });
+        m_TimeScale.SetUseRealTime();
     }
 
     Timer DieToShowEndPanel;
@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
         m_TimeScale.ResetSetting();
         m_CreatEnemyTimer.Stop();
         PlayerRole.Instance.RestRole();
-        Singleton<CreatObjManager>.Instance.DestoryAllEnemy();
+        Singleton<CreatObjManager>.Instance.DestroyAllEnemy();
         m_EnemyDic = new Dictionary<int, EnemyRoleN>();
         m_AllEnemy = new Dictionary<int, EnemyRoleN>();
         SoundManager.instance.StopAll();
@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour
             UIManager.Instance.GetMainPanel().SetBestKillNew(false);
         }
 
-        int bestScore = Singleton<SaveManager>.Instance.LoadBsetScore();
+        int bestScore = Singleton<SaveManager>.Instance.LoadBestScore();
         if (ScoreManager.Instance.GetCurShowScore() > bestScore)
         {
             Singleton<SaveManager>.Instance.SaveBestScore(ScoreManager.Instance.GetCurShowScore());
@@ -324,7 +324,7 @@ public class GameManager : MonoBehaviour
         return m_EnemyDic[id];
     }
 
-    public List<EnemyRoleN> GetPlayForntEnemys()
+    public List<EnemyRoleN> GetPlayerFrontEnemies()
     {
         List<EnemyRoleN> list = new List<EnemyRoleN>();
 

@@ -38,7 +38,7 @@ public class MainPanel : MonoBehaviour {
 
     Transform m_LocalScore;
     UIAllScore m_LocalScoreNum;
-    UIAllScore m_LoaclKillNum;
+    UIAllScore m_LocalKillNum;
 
     Transform m_NewBestScore;
     Image m_NewAsBestScore;
@@ -92,7 +92,7 @@ public class MainPanel : MonoBehaviour {
         });
         m_GameTips.gameObject.SetActive(false);
         // When the start delay ends, the game starts first and the fight HUD is shown after it.
-        TimerUitl.OnComplete(m_StartTimer, () =>
+        TimerUtil.OnComplete(m_StartTimer, () =>
         {
             GameManager.Instance.GameStart();
             UIManager.Instance.ShowFight();
@@ -107,7 +107,7 @@ public class MainPanel : MonoBehaviour {
 
         m_LocalScore = this.transform.Find("LocalScore");
         m_LocalScoreNum = this.transform.Find("LocalScore/Score").GetComponent<UIAllScore>();
-        m_LoaclKillNum= this.transform.Find("LocalScore/Kill/Score").GetComponent<UIAllScore>();
+        m_LocalKillNum= this.transform.Find("LocalScore/Kill/Score").GetComponent<UIAllScore>();
 
         m_NewBestScore = this.transform.Find("NewBestScore");
         m_NewAsBestScore = this.transform.Find("NewBestScore/Image").GetComponent<Image>();
@@ -117,7 +117,7 @@ public class MainPanel : MonoBehaviour {
         m_NewAsBestKill = this.transform.Find("NewBestSkill/Image").GetComponent<Image>();
         m_NewBestKillNum = this.transform.Find("NewBestSkill/Score").GetComponent<UIAllScore>();
 
-        // Continue unpauses the camera that ShowPuase paused.
+        // Continue unpauses the camera that ShowPause paused.
         m_ContinueButton.onClick.AddListener(()=> {
             SoundManager.instance.PlayBtnClick();
             UIManager.Instance.ShowFight();
@@ -183,7 +183,7 @@ public class MainPanel : MonoBehaviour {
         Singleton<SaveManager>.Instance.SaveMusicEff(!isMusicEff);
         SetMusicEffBtn();
         SoundManager.instance.m_IsCanPlayEffSound = !isMusicEff;
-        SoundManager.instance.SetCanPalyEff(!isMusicEff);
+        SoundManager.instance.SetCanPlayEff(!isMusicEff);
         if (isMusicEff) {
             SoundManager.instance.StopAll();
         }
@@ -248,18 +248,18 @@ public class MainPanel : MonoBehaviour {
 
 
 
-    void SetBestScoreAndBsetKill()
+    void SetBestScoreAndBestKill()
     {
         m_BestKill.ShowNumBer(Singleton<SaveManager>.Instance.LoadBestKill(), false);
-        m_BestScore.ShowNumBer(Singleton<SaveManager>.Instance.LoadBsetScore(), false);
+        m_BestScore.ShowNumBer(Singleton<SaveManager>.Instance.LoadBestScore(), false);
         m_AddKill.ShowNumBer(Singleton<SaveManager>.Instance.LoadAddKill(), false);
         m_Kiloton.ShowNumBer(Singleton<SaveManager>.Instance.LoadKilotonNum(), false);
         m_Combo.ShowNumBer(Singleton<SaveManager>.Instance.LoadDefHitNum(), false);
     }
-    void SetLoaclScore(int score,int killnum)
+    void SetLocalScore(int score,int killnum)
     {
         m_LocalScoreNum.ShowNumBer(score, true);
-        m_LoaclKillNum.ShowNumBer(killnum, false);
+        m_LocalKillNum.ShowNumBer(killnum, false);
     }
     /// <summary>
     /// Each best shows the larger of this round and the saved record, and the New mark appears only
@@ -268,12 +268,12 @@ public class MainPanel : MonoBehaviour {
     /// </summary>
     void SetNewBest(int score,int killnum)
     {
-        int bestscore = Singleton<SaveManager>.Instance.LoadBsetScore();
-        int beskill = Singleton<SaveManager>.Instance.LoadBestKill();
-        m_NewAsBestScore.gameObject.SetActive(score > bestscore);
-        m_NewAsBestKill.gameObject.SetActive(killnum > beskill);
-        m_NewBestScoreNum.ShowNumBer(score > bestscore ? score : bestscore, false);
-        m_NewBestKillNum.ShowNumBer(killnum > beskill ? killnum : beskill, false);
+        int bestScore = Singleton<SaveManager>.Instance.LoadBestScore();
+        int bestKill = Singleton<SaveManager>.Instance.LoadBestKill();
+        m_NewAsBestScore.gameObject.SetActive(score > bestScore);
+        m_NewAsBestKill.gameObject.SetActive(killnum > bestKill);
+        m_NewBestScoreNum.ShowNumBer(score > bestScore ? score : bestScore, false);
+        m_NewBestKillNum.ShowNumBer(killnum > bestKill ? killnum : bestKill, false);
         // The Kiloton badge shows when kills reach the threshold from ScoreManager, including when
         // they equal it.
         KilotonAni.gameObject.SetActive(killnum >= ScoreManager.Instance.GetKilotonNum());
@@ -298,7 +298,7 @@ public class MainPanel : MonoBehaviour {
         m_GameTipsBtn.gameObject.SetActive(true);
         SetMusicBgBtn();
         SetMusicEffBtn();
-        SetBestScoreAndBsetKill();
+        SetBestScoreAndBestKill();
         m_ContinueButton.gameObject.SetActive(false);
         m_RestStartButton.gameObject.SetActive(false);
         m_HomeButton.gameObject.SetActive(false);
@@ -312,7 +312,7 @@ public class MainPanel : MonoBehaviour {
     /// Pause shares the buttons with the end panel; each layout sets its own button positions
     /// because both move the same buttons.
     /// </summary>
-    public void ShowPuase()
+    public void ShowPause()
     {
         CamerManager.Instance.Pause(true);
         m_HeroAni.gameObject.SetActive(false);
@@ -347,7 +347,7 @@ public class MainPanel : MonoBehaviour {
     /// </summary>
     public void SetEndPanel()
     {
-        SetLoaclScore(ScoreManager.Instance.GetCurShowScore(), ScoreManager.Instance.GetKillEnemy());
+        SetLocalScore(ScoreManager.Instance.GetCurShowScore(), ScoreManager.Instance.GetKillEnemy());
         SetNewBest(ScoreManager.Instance.GetCurShowScore(), ScoreManager.Instance.GetKillEnemy());
         m_HeroAni.gameObject.SetActive(false);
         m_RestStartButton.gameObject.SetActive(true);

@@ -84,25 +84,25 @@ public static class MathfUtil
     /// 获取一定数量的随机数，但是数值不同
     /// </summary>
     /// <param name="max"></param>
-    /// <param name="ramdomCount"></param>
+    /// <param name="randomCount"></param>
     /// <returns></returns>
-    public static int[] RandomNoRepeat(int max,int ramdomCount)
+    public static int[] RandomNoRepeat(int max,int randomCount)
     {
-        List<int> resault = new List<int>();
-        // Values are drawn from 0 to max inclusive, so ramdomCount must not exceed max + 1 or this
+        List<int> result = new List<int>();
+        // Values are drawn from 0 to max inclusive, so randomCount must not exceed max + 1 or this
         // loop never ends.
-        while(resault.Count != ramdomCount)
+        while(result.Count != randomCount)
         {
             int ranNum = UnityEngine.Random.Range(0, max + 1);
             // The first value is added here. The loop below then finds it equal to itself and
             // breaks.
-            if (resault.Count == 0)
+            if (result.Count == 0)
             {
-                resault.Add(ranNum);
+                result.Add(ranNum);
             }
-            for(int i = 0; i < resault.Count; i ++)
+            for(int i = 0; i < result.Count; i ++)
             {
-                if (resault[i] == ranNum)
+                if (result[i] == ranNum)
                 {
                     break;
                 }
@@ -110,14 +110,14 @@ public static class MathfUtil
                 {
                     // A value is added only after it has been compared against every stored entry
                     // without a match.
-                    if(i == resault.Count - 1)
+                    if(i == result.Count - 1)
                     {
-                        resault.Add(ranNum);
+                        result.Add(ranNum);
                     }
                 }
             }
         }
-        return resault.ToArray();
+        return result.ToArray();
     }
     /// <summary>
     /// 求等腰三角形底边长度 c

@@ -25,7 +25,7 @@ public class ParticleAutoDestruction : MonoBehaviour
         }
         if (isdes)
         {
-            Singleton<CreatObjManager>.Instance.DestoryEff(this.transform);
+            Singleton<CreatObjManager>.Instance.DestroyEff(this.transform);
         }
     }
 

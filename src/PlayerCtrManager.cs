@@ -445,7 +445,7 @@ public class PlayerCtrManager : MonoBehaviour
     /// <summary>
     /// True when the target lies behind the role's forward axis.
     /// </summary>
-    private bool IsTragetDir(Transform m_Target)
+    private bool IsTargetDir(Transform m_Target)
     {
         Vector3 targer = transform.position - m_Target.position;
        return Vector3.Dot(m_Role.transform.forward, targer)>0f;
@@ -456,15 +456,15 @@ public class PlayerCtrManager : MonoBehaviour
     /// </summary>
     private bool IsFrontEnemy(Transform m_Target)
     {
-        if(m_Role.transform.localScale.z==1 && IsTragetDir(m_Target)==false)
+        if(m_Role.transform.localScale.z==1 && IsTargetDir(m_Target)==false)
         {
             return true;
         }
-        else if(m_Role.transform.localScale.z == -1 && IsTragetDir(m_Target) == true)
+        else if(m_Role.transform.localScale.z == -1 && IsTargetDir(m_Target) == true)
         {
             return true;
         }
-        Debug.LogError(IsTragetDir(m_Target));
+        Debug.LogError(IsTargetDir(m_Target));
         return false;
     }
 

@@ -35,7 +35,7 @@ public class PlayerRole : RoleBase
     KeyCode m_LastDown;
     private Animation m_PlaySmoke;
     private int m_CurPower = 0;
-    private bool m_IsFartSkll;
+    private bool m_IsFartSkill;
     protected override void Init()
     {
         base.Init();
@@ -576,14 +576,14 @@ public class PlayerRole : RoleBase
         {
             return;
         }
-        List<EnemyRoleN> eneys = GameManager.Instance.GetPlayForntEnemys();
-        for (int i = 0; i < eneys.Count; i++)
+        List<EnemyRoleN> enemies = GameManager.Instance.GetPlayerFrontEnemies();
+        for (int i = 0; i < enemies.Count; i++)
         {
-            if (!IsEnemy(eneys[i]) && Vector3.Distance(eneys[i].transform.position, transform.position) < 1)
+            if (!IsEnemy(enemies[i]) && Vector3.Distance(enemies[i].transform.position, transform.position) < 1)
             {
-                if (eneys[i].GetCurState() != E_AniState.HitFly)
+                if (enemies[i].GetCurState() != E_AniState.HitFly)
                 {
-                    eneys[i].ChangeState(E_AniState.HitFly);
+                    enemies[i].ChangeState(E_AniState.HitFly);
                 }
             }
         }
@@ -608,7 +608,7 @@ public class PlayerRole : RoleBase
         {
             Hp = 0;
         }
-        UIManager.Instance.ChangeHpImge(Hp);
+        UIManager.Instance.ChangeHpImage(Hp);
         // Each lost HP instantiates a new effect that this method never destroys.
         Animation lostHp = Instantiate(Resources.Load<Animation>("Prefabs/Effects/cutHpHead"));
         lostHp.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
@@ -626,13 +626,13 @@ public class PlayerRole : RoleBase
     }
 
     /// <summary>
-    /// Same as ShowAtkEff(int), but offest supplies the position. Its x is mirrored by facing,
+    /// Same as ShowAtkEff(int), but offset supplies the position. Its x is mirrored by facing,
     /// while y and z are used as they are.
     /// </summary>
-    public void ShowAtkEff(int num, Vector3 offest)
+    public void ShowAtkEff(int num, Vector3 offset)
     {
         ParticleSystem atkEff = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/hitEff_lv" + (num + 1)).GetComponent<ParticleSystem>();
-        atkEff.transform.position = transform.position + new Vector3(transform.localScale.z * offest.x, offest.y, offest.z);
+        atkEff.transform.position = transform.position + new Vector3(transform.localScale.z * offset.x, offset.y, offset.z);
         atkEff.transform.localRotation = Quaternion.Euler(0, transform.localScale.z == -1 ? 0 : 180, 0);
         atkEff.Play();
     }
@@ -708,7 +708,7 @@ public class PlayerRole : RoleBase
         gameObject.SetActive(false);
         ScoreManager.Instance.ResetValue();
         m_Enemy = null;
-        m_IsFartSkll = false;
+        m_IsFartSkill = false;
 
     }
     /// <summary>
@@ -732,11 +732,11 @@ public class PlayerRole : RoleBase
 
     public void SetFartSkill(bool isShow)
     {
-        m_IsFartSkll = isShow;
+        m_IsFartSkill = isShow;
     }
     public bool GetIsFartSkill()
     {
-        return m_IsFartSkll;
+        return m_IsFartSkill;
     }
     #region 动画时间
     /// <summary>

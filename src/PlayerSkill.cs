@@ -23,7 +23,7 @@ public class PlayerSkill : RoleState
     public override void OnEnter()
     {
         m_SkillTimer = new Timer(SkillTimer);
-        TimerUitl.OnComplete(m_SkillTimer, OnSkillEnd);
+        TimerUtil.OnComplete(m_SkillTimer, OnSkillEnd);
         m_SkillTimer.Start();
         // The hero is lifted by Hight while spinning. OnExit puts y back to 0.
         transform.position += new Vector3(0, Hight, 0);
@@ -50,7 +50,7 @@ public class PlayerSkill : RoleState
         // While fart mode is active, the timer re-arms itself with a random 0.1–0.5 s gap, so
         // effects keep firing until OnSkillEnd stops it.
         m_FartRandTimer = new Timer(Random.Range(0.1f, 0.5f), true);
-        TimerUitl.OnComplete(m_FartRandTimer,()=> {
+        TimerUtil.OnComplete(m_FartRandTimer,()=> {
             m_FartRandTimer.SetTimer(Random.Range(0.1f, 0.5f));
             m_FartRandTimer.Start();
             // Random.Range with ints excludes the maximum, so this picks clips 01 to 04.

@@ -8,7 +8,7 @@ public class PlayerWeak : RoleState
     public override void OnEnter()
     {
         // Weak lasts Weak_DetermineTime seconds and then returns to Idle.
-        m_WeakTimer = TimerUitl.OnComplete(new Timer(Weak_DetermineTime), OnWeakComplete);
+        m_WeakTimer = TimerUtil.OnComplete(new Timer(Weak_DetermineTime), OnWeakComplete);
         m_WeakTimer.Start();
         ((PlayerRole)Role).ShowHitEff(0);
         ((PlayerRole)Role).ShowWeakJumpText(CommonJump.JumpType.Weak);

@@ -17,7 +17,7 @@ public class SaveManager : Singleton<SaveManager>
     /// <summary>
     /// 读取最高分
     /// </summary>
-    public int LoadBsetScore()
+    public int LoadBestScore()
     {
         return PlayerPrefs.GetInt("HandMaster_BestScore");
     }

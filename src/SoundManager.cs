@@ -160,7 +160,7 @@ public class SoundManager : MonoBehaviour
 
     }
 
-    public void SetCanPalyEff(bool can)
+    public void SetCanPlayEff(bool can)
     {
         m_IsCanPlayEffSound = can;
     }
@@ -186,8 +186,8 @@ public class SoundManager : MonoBehaviour
         if (m_IsCanPlayBgSound == false)
             return;
         // Range(1, 3) yields 1 or 2.
-        int RanndomNum = UnityEngine.Random.Range(1, 3);
-        bgSource.clip = Resources.Load<AudioClip>("Sound/kungfuMaster_BGM" + RanndomNum);
+        int randomNum = UnityEngine.Random.Range(1, 3);
+        bgSource.clip = Resources.Load<AudioClip>("Sound/kungfuMaster_BGM" + randomNum);
         bgSource.loop = true;
         bgSource.Play();
         m_StartVolume = false;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Chainable helpers that add callbacks and return the same Timer.
 /// </summary>
-public static class TimerUitl
+public static class TimerUtil
 {
     public static Timer OnComplete(this Timer tr,Action action = null)
     {
@@ -60,7 +60,7 @@ public class Timer
     /// <summary>
     /// When set, the timer advances with unscaled time, so it keeps running while timeScale is 0.
     /// </summary>
-    private bool m_IsRealyTime;
+    private bool m_IsRealTime;
     /// <summary>
     /// 构造函数 
     /// </summary>
@@ -83,9 +83,9 @@ public class Timer
         this.m_CompleteTime = completeTime;
     }
 
-    public void SetUseRealyTime()
+    public void SetUseRealTime()
     {
-        m_IsRealyTime = true;
+        m_IsRealTime = true;
     }
 
     /// <summary>
@@ -156,7 +156,7 @@ public class Timer
             return;
         if (m_Start)
         {
-            if (m_IsRealyTime == true)
+            if (m_IsRealTime == true)
             {
                 m_Timer += Time.unscaledDeltaTime;
             }

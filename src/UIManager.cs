@@ -58,7 +58,7 @@ public class UIManager : MonoBehaviour
         m_FightPanel.GetComponent<CanvasGroup>().blocksRaycasts = false;
         m_AdPanel.ShowPanel(false);
 
-        m_MainPanel.ShowPuase();
+        m_MainPanel.ShowPause();
     }
 
     public void ShowEnd()
@@ -125,7 +125,7 @@ public class UIManager : MonoBehaviour
     }
     public void ResetHp()
     {
-        // Three matches the HP cap that Update and ChangeHpImge check against.
+        // Three matches the HP cap that Update and ChangeHpImage check against.
         lastHp = 3;
         for (int i = 0; i < Hp.Length; i++)
         {
@@ -177,7 +177,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public void ChangeHpImge(int curHp)
+    public void ChangeHpImage(int curHp)
     {
         if (curHp > 3)
             return;

@@ -69,7 +69,7 @@ public class RuleTests
 
         Time.timeScale = 0;
         Timer scaled = new Timer(1), real = new Timer(1);
-        real.SetUseRealyTime();
+        real.SetUseRealTime();
         scaled.Start();
         real.Start();
         Frames(0.5f, () => { scaled.Update(); real.Update(); });
@@ -231,7 +231,7 @@ public class RuleTests
         GameManager.Instance.m_MaxEnemyCount = 2;
         GameManager.Instance.CreatEnemy();
         Assert.Single(Engine.Objects<EnemyRoleN>());
-        pool.DestoryAllEnemy();
+        pool.DestroyAllEnemy();
         Assert.Empty(Engine.Objects<EnemyRoleN>());
     }
 
@@ -242,7 +242,7 @@ public class RuleTests
         SaveManager save = Singleton<SaveManager>.Instance;
         Assert.True(save.LoadMusicBg());
         Assert.True(save.LoadMusicEff());
-        Assert.Equal(0, save.LoadBsetScore());
+        Assert.Equal(0, save.LoadBestScore());
         save.SaveMusicEff(false);
         Assert.False(save.LoadMusicEff());
         Assert.True(save.LoadMusicBg());
