@@ -7,35 +7,35 @@ public class CamerManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
-        m_Animation = transform.GetComponent<Animator>();
+        m_Animator = transform.GetComponent<Animator>();
     }
-    private Animator m_Animation;
+    private Animator m_Animator;
 
     public void Pause(bool pause)
     {
         // While paused the animator follows the scaled clock, so a zero time scale freezes the
         // camera; otherwise it runs on unscaled time and ignores slow motion.
-        m_Animation.updateMode = pause ? AnimatorUpdateMode.Normal : AnimatorUpdateMode.UnscaledTime;
+        m_Animator.updateMode = pause ? AnimatorUpdateMode.Normal : AnimatorUpdateMode.UnscaledTime;
     }
 
     public void PlayZoom()
     {
-        m_Animation.Play("cameraIn");
+        m_Animator.Play("cameraIn");
     }
 
     public void PlayPull()
     {
-        m_Animation.Play("cameraOut");
+        m_Animator.Play("cameraOut");
     }
 
     public void PlayGameOver()
     {
-        m_Animation.Play("gameOver");
+        m_Animator.Play("gameOver");
     }
 
     public void ResetSetting()
     {
-        m_Animation.Play("NULL");
+        m_Animator.Play("NULL");
         transform.localScale = Vector3.one;
         // Puts the camera back at its round-start position; the x matches the player's reset x in
         // the game manager.

@@ -11,13 +11,13 @@ public class EnemyWalk : RoleState
     [InspectorShow("与前方距离多少时进入原地等待状态")]
     public float m_WaitRadius;
     public float m_WalkSpeed;
-    private Timer tmp;
+    private Timer m_ChangeRunTimer;
     private bool m_ChangeRun;
     public override void OnEnter()
     {
         // One-shot timer; it only counts once started below, so Run is delayed rather than
         // immediate.
-        tmp = TimerUtil.OnComplete(new Timer(0.1f), () => { Role.ChangeState(E_AniState.Run); });
+        m_ChangeRunTimer = TimerUtil.OnComplete(new Timer(0.1f), () => { Role.ChangeState(E_AniState.Run); });
          m_ChangeRun = false;
     }
     public override void OnExit()
@@ -36,10 +36,10 @@ public class EnemyWalk : RoleState
             // before the timer ends.
             m_ChangeRun = true;
         }
-        if (!tmp.IsStart()&& m_ChangeRun)
+        if (!m_ChangeRunTimer.IsStart()&& m_ChangeRun)
         {
-            tmp.Start();
+            m_ChangeRunTimer.Start();
         }
-        tmp.Update();
+        m_ChangeRunTimer.Update();
     }
 }

@@ -14,7 +14,7 @@ public class FightPanel : MonoBehaviour
     Button m_Pause;
     MyButton m_SkillBtn;
     Image m_AngerBar;
-    Tweener tr;
+    Tweener m_AngerTween;
     UIAllScore m_KillNum;
     Image m_AngerMaxPowerBar;
     Animation m_AngerAni;
@@ -125,7 +125,7 @@ public class FightPanel : MonoBehaviour
             // dash icon, even though rage is already below 100.
             m_IsSkill = true;
             float value = (PlayerRole.Instance.GetRoleState(E_AniState.Skill) as PlayerSkill).SkillTimer;
-            tr = DOTween.To(() => UIManager.Instance.m_AngerKill, x => UIManager.Instance.m_AngerKill = x, 0, value+0.5f).OnComplete(
+            m_AngerTween = DOTween.To(() => UIManager.Instance.m_AngerKill, x => UIManager.Instance.m_AngerKill = x, 0, value+0.5f).OnComplete(
                 () =>
                 {
                     m_AngerAni.gameObject.SetActive(false);
@@ -191,9 +191,9 @@ public class FightPanel : MonoBehaviour
     /// </summary>
     public  void ResetUI()
     {
-        if (tr != null)
+        if (m_AngerTween != null)
         {
-            tr.Complete();
+            m_AngerTween.Complete();
         }
           m_AngerAni.Stop();
         m_AngerAni.gameObject.SetActive(false);

@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
         m_EnemyID = 0;
         m_TimeScale.ResetSetting();
         m_CreatEnemyTimer.Stop();
-        PlayerRole.Instance.RestRole();
+        PlayerRole.Instance.ResetRole();
         Singleton<CreatObjManager>.Instance.DestroyAllEnemy();
         m_EnemyDic = new Dictionary<int, EnemyRoleN>();
         m_AllEnemy = new Dictionary<int, EnemyRoleN>();
@@ -275,41 +275,41 @@ public class GameManager : MonoBehaviour
         if (m_EnemyID < m_MaxEnemyCount)
         {
             m_EnemyID++;
-            EnemyRoleN temp;
+            EnemyRoleN newEnemy;
             // The second enemy type only becomes possible from the second score stage, chosen with
             // the configured weight.
             if (ScoreManager.Instance.GetCurShowScore() >= m_EnemyCreatSocre[1])
             {
                 if (Random.Range(0f, 1f) < m_EnemyCreatRandom[1])
                 {
-                    temp = Singleton<CreatObjManager>.Instance.CreatEnemy(enemy[1].name);
+                    newEnemy = Singleton<CreatObjManager>.Instance.CreatEnemy(enemy[1].name);
                 }
                 else
                 {
-                    temp = Singleton<CreatObjManager>.Instance.CreatEnemy(enemy[0].name);
+                    newEnemy = Singleton<CreatObjManager>.Instance.CreatEnemy(enemy[0].name);
                 }
             }
             else
             {
-                temp = Singleton<CreatObjManager>.Instance.CreatEnemy(enemy[0].name);
+                newEnemy = Singleton<CreatObjManager>.Instance.CreatEnemy(enemy[0].name);
             }
 
-            temp.transform.name = "Enemy" + m_EnemyID;
+            newEnemy.transform.name = "Enemy" + m_EnemyID;
             // m_EnemyDic tracks live enemies for the stage limit; m_AllEnemy keeps every enemy of
             // the round, since RemoveEnemy only removes from the first.
-            m_EnemyDic.Add(m_EnemyID, temp);
-            m_AllEnemy.Add(m_EnemyID, temp);
-            temp.Init(m_EnemyID);
+            m_EnemyDic.Add(m_EnemyID, newEnemy);
+            m_AllEnemy.Add(m_EnemyID, newEnemy);
+            newEnemy.Init(m_EnemyID);
             var rx = UnityEngine.Random.Range(0, 10);
             var randomPos = UnityEngine.Random.Range(m_CreatPos[0], m_CreatPos[1]);
             // Range(0, 10) gives 0 to 9, so values 0 to 5 put the enemy on the left (six in ten)
             // and the rest on the right.
-            temp.transform.position = new Vector3(rx <= 5 ? PlayerRole.Instance.transform.position.x - randomPos : PlayerRole.Instance.transform.position.x + randomPos, 0, 0);
+            newEnemy.transform.position = new Vector3(rx <= 5 ? PlayerRole.Instance.transform.position.x - randomPos : PlayerRole.Instance.transform.position.x + randomPos, 0, 0);
             // The z scale flips with the side so an enemy spawned on the right is mirrored
             // relative to one on the left.
-            temp.transform.localScale = new Vector3(1, 1, rx <= 5 ? 1 : -1);
-            temp.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
-            temp.ShowCreatEff();
+            newEnemy.transform.localScale = new Vector3(1, 1, rx <= 5 ? 1 : -1);
+            newEnemy.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
+            newEnemy.ShowCreatEff();
         }
     }
 

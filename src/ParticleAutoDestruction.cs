@@ -14,16 +14,16 @@ public class ParticleAutoDestruction : MonoBehaviour
    
         // With no particle systems under the object, this stays true and the effect is removed on
         // the first Update.
-        bool isdes = true;
-        foreach(var state in particleSystems)
+        bool allStopped = true;
+        foreach(var particle in particleSystems)
         {
-            if (!state.isStopped)
+            if (!particle.isStopped)
             {
-                isdes = false;
+                allStopped = false;
             }
          
         }
-        if (isdes)
+        if (allStopped)
         {
             Singleton<CreatObjManager>.Instance.DestroyEff(this.transform);
         }

@@ -16,7 +16,7 @@ public class PlayerCtrManager : MonoBehaviour
     public float DashDisAsTarget = 0.01f;
     [InspectorShow("冲刺距离")]
     public float DashDis;
-    private Vector3 m_DashDis;
+    private Vector3 m_MoveTarget;
     [InspectorShow("架招的判定时间")]
     public float DefReady_DetermineTime;
     /// <summary>
@@ -50,7 +50,7 @@ public class PlayerCtrManager : MonoBehaviour
     /// <summary>
     /// Facing to apply once the current dash ends: -1 left, 1 right, 0 none pending.
     /// </summary>
-    private int IsChangeDir;
+    private int m_ChangeDir;
 
     private EnemyRole enemy;
     private bool IsInvincible;
@@ -87,12 +87,12 @@ public class PlayerCtrManager : MonoBehaviour
             this.m_IsDash = true;
             // The dash target is fixed at key press; holding the key does not extend it. With
             // DashDis 3 from x=2, the target is x=-1.
-            m_DashDis = transform.position + new Vector3(-1, 0, 0) * DashDis;
+            m_MoveTarget = transform.position + new Vector3(-1, 0, 0) * DashDis;
 
             // Facing is stored in the z scale (1 right, -1 left); facing checks and counter
             // directions read localScale.z, so only ±1 may be written.
             m_Role.transform.localScale = new Vector3(1, 1, -1);
-            SoundManager.instance.PlayRoundClip(m_Role.m_Dash);
+            SoundManager.instance.PlayRandomClip(m_Role.m_Dash);
             // Clearing the stored attacker makes a hit registered before the dash no longer count.
             m_Role.m_EnemyRole = null;
 
@@ -101,22 +101,22 @@ public class PlayerCtrManager : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.D) && IsCanMove())
         {
             this.m_IsDash = true;
-            m_DashDis = transform.position + new Vector3(1, 0, 0) * DashDis;
+            m_MoveTarget = transform.position + new Vector3(1, 0, 0) * DashDis;
             m_Role.transform.localScale = new Vector3(1, 1, 1);
-            SoundManager.instance.PlayRoundClip(m_Role.m_Dash);
+            SoundManager.instance.PlayRandomClip(m_Role.m_Dash);
             m_Role.m_EnemyRole = null;
         }
 
         //冲刺中按左
         if (Input.GetKeyDown(KeyCode.A) && m_Role.GetCurAniState() == E_AniState.Dash)
         {
-            IsChangeDir = -1;
+            m_ChangeDir = -1;
         }
 
         //冲刺中按右
         if (Input.GetKeyDown(KeyCode.D) && m_Role.GetCurAniState() == E_AniState.Dash)
         {
-            IsChangeDir = 1;
+            m_ChangeDir = 1;
         }
 
 
@@ -125,16 +125,16 @@ public class PlayerCtrManager : MonoBehaviour
             // Lerp with a fixed fraction eases out and never exactly reaches the target, so the
             // DashDisAsTarget threshold is what ends the dash. A threshold of 0 would never end
             // it.
-            this.transform.position = Vector3.Lerp(transform.position, m_DashDis, DashSpeed * Time.deltaTime);
+            this.transform.position = Vector3.Lerp(transform.position, m_MoveTarget, DashSpeed * Time.deltaTime);
             m_Role.PlayAni(E_AniState.Dash);
-            if (Vector3.Distance(transform.position, m_DashDis) < DashDisAsTarget)
+            if (Vector3.Distance(transform.position, m_MoveTarget) < DashDisAsTarget)
             {
                 m_IsDash = false;
                 m_Role.PlayAni(E_AniState.Idle);
-                if (IsChangeDir != 0)
+                if (m_ChangeDir != 0)
                 {
-                    m_Role.transform.localScale = new Vector3(1, 1, IsChangeDir);
-                    IsChangeDir = 0;
+                    m_Role.transform.localScale = new Vector3(1, 1, m_ChangeDir);
+                    m_ChangeDir = 0;
                 }
 
             }
@@ -168,7 +168,7 @@ public class PlayerCtrManager : MonoBehaviour
             {
                 Debug.LogError("进入！！！！！！！！！！！！！");
                 m_AtkTimer.ResetStart();
-                SoundManager.instance.PlayRoundClip(m_Role.m_DefDone);
+                SoundManager.instance.PlayRandomClip(m_Role.m_DefDone);
                 m_Role.PlayAni(E_AniState.Def);
                 m_DefReadyTimer.Stop();
                 // Relies on m_Role.m_EnemyRole being set by IsHit in the same frame; the guard
@@ -179,7 +179,7 @@ public class PlayerCtrManager : MonoBehaviour
             else if(IsInvincible == false)
             {
                 m_IsDef = false;
-                SoundManager.instance.PlayRoundClip(m_Role.m_OnHit);
+                SoundManager.instance.PlayRandomClip(m_Role.m_OnHit);
                 m_Role.BloodLoss();
                 m_Role.m_EnemyRole = null;
             }
@@ -200,7 +200,7 @@ public class PlayerCtrManager : MonoBehaviour
                 m_Role.PlayAni(E_AniState.AtkFast);
                 // The fast counter moves toward the current facing; the turn happens only once
                 // this move arrives.
-                m_DashDis = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
+                m_MoveTarget = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
 
             }
         }
@@ -216,9 +216,9 @@ public class PlayerCtrManager : MonoBehaviour
                 m_IsDefAtkDash = true;
             }
 
-            if (Vector3.Distance(transform.position, m_DashDis) > AtkAsTarget)
+            if (Vector3.Distance(transform.position, m_MoveTarget) > AtkAsTarget)
             {
-                transform.position = Vector3.Lerp(transform.position, m_DashDis, AtkSpeed * Time.deltaTime);
+                transform.position = Vector3.Lerp(transform.position, m_MoveTarget, AtkSpeed * Time.deltaTime);
 
             }
             else
@@ -228,15 +228,15 @@ public class PlayerCtrManager : MonoBehaviour
                 m_Role.transform.localScale = new Vector3(1, 1, -m_Role.transform.localScale.z);
                 m_Role.PlayAni(E_AniState.DefReady);
                 m_IsDefAtk = false;
-                m_DashDis = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
+                m_MoveTarget = transform.position + new Vector3(m_Role.transform.localScale.z, 0, 0) * AtkDis;
             }
         }
 
         if(m_IsDefAtkDash)
         {
-            if (Vector3.Distance(transform.position, m_DashDis) > AtkAsTarget)
+            if (Vector3.Distance(transform.position, m_MoveTarget) > AtkAsTarget)
             {
-                transform.position = Vector3.Lerp(transform.position, m_DashDis, AtkSpeed * Time.deltaTime);
+                transform.position = Vector3.Lerp(transform.position, m_MoveTarget, AtkSpeed * Time.deltaTime);
 
             }
             else
@@ -255,7 +255,7 @@ public class PlayerCtrManager : MonoBehaviour
             if (m_Role.GetCurAniState() != E_AniState.Die)
                 m_Role.PlayAni(E_AniState.Die);
 
-            SoundManager.instance.PlayRoundClip(m_Role.m_Die);
+            SoundManager.instance.PlayRandomClip(m_Role.m_Die);
 
             GameManager.Instance.GameStop();
         }
@@ -269,9 +269,9 @@ public class PlayerCtrManager : MonoBehaviour
                 m_Role.PlayAni(E_AniState.Idle);
                 m_IsAtk = false;
             }
-            if (Vector3.Distance(transform.position, m_DashDis) > AtkAsTarget)
+            if (Vector3.Distance(transform.position, m_MoveTarget) > AtkAsTarget)
             {
-                transform.position = Vector3.Lerp(transform.position, m_DashDis, AtkSpeed * Time.deltaTime);
+                transform.position = Vector3.Lerp(transform.position, m_MoveTarget, AtkSpeed * Time.deltaTime);
 
             }
 
@@ -297,7 +297,7 @@ public class PlayerCtrManager : MonoBehaviour
         {
             m_DefReadyTimer.ResetStart();
             m_Role.m_EnemyRole = null;
-            m_DashDis = transform.position + new Vector3( -1, 0, 0) * AtkDis;
+            m_MoveTarget = transform.position + new Vector3( -1, 0, 0) * AtkDis;
             m_IsDefAtkDash = true;
         }
     }
@@ -433,10 +433,10 @@ public class PlayerCtrManager : MonoBehaviour
         m_IsAtk = true;
         m_Role.PlayAni(E_AniState.AtkHeavy);
         // Moves AtkDis toward the current facing. With z=-1 and AtkDis 2, the target is x-2.
-        m_DashDis = transform.position + new Vector3(m_Role.transform.localScale.z * AtkDis, 0, 0);
+        m_MoveTarget = transform.position + new Vector3(m_Role.transform.localScale.z * AtkDis, 0, 0);
         m_Role.m_EnemyRole.Die();
 
-        SoundManager.instance.PlayRoundClip(m_Role.m_Atk);
+        SoundManager.instance.PlayRandomClip(m_Role.m_Atk);
 
 
     }
@@ -445,26 +445,26 @@ public class PlayerCtrManager : MonoBehaviour
     /// <summary>
     /// True when the target lies behind the role's forward axis.
     /// </summary>
-    private bool IsTargetDir(Transform m_Target)
+    private bool IsTargetDir(Transform target)
     {
-        Vector3 targer = transform.position - m_Target.position;
-       return Vector3.Dot(m_Role.transform.forward, targer)>0f;
+        Vector3 offset = transform.position - target.position;
+       return Vector3.Dot(m_Role.transform.forward, offset)>0f;
     }
 
     /// <summary>
     /// Combines the z-scale facing with the forward test; a target the role is facing returns true.
     /// </summary>
-    private bool IsFrontEnemy(Transform m_Target)
+    private bool IsFrontEnemy(Transform target)
     {
-        if(m_Role.transform.localScale.z==1 && IsTargetDir(m_Target)==false)
+        if(m_Role.transform.localScale.z==1 && IsTargetDir(target)==false)
         {
             return true;
         }
-        else if(m_Role.transform.localScale.z == -1 && IsTargetDir(m_Target) == true)
+        else if(m_Role.transform.localScale.z == -1 && IsTargetDir(target) == true)
         {
             return true;
         }
-        Debug.LogError(IsTargetDir(m_Target));
+        Debug.LogError(IsTargetDir(target));
         return false;
     }
 

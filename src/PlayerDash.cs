@@ -16,7 +16,7 @@ public class PlayerDash : RoleState
     /// <summary>
     /// 0 means no turn requested; -1 or 1 is the facing applied when the dash ends.
     /// </summary>
-    private int IsChangeDir;
+    private int m_ChangeDir;
     public override void OnEnter()
     {
         m_Dash = new MoveModel(Role.transform, DashDis, Role.GetDirV3(),DashSpeed, DashDisAsTarget);
@@ -29,7 +29,7 @@ public class PlayerDash : RoleState
         // Stopping the move on exit keeps an interrupted dash from firing its completion into a
         // later state.
         m_Dash.Stop();
-        IsChangeDir = 0;
+        m_ChangeDir = 0;
     }
 
      
@@ -42,19 +42,19 @@ public class PlayerDash : RoleState
         // The last A or D pressed during the dash wins and sets the facing afterwards.
         if (Input.GetKeyDown(KeyCode.A))
         {
-            IsChangeDir = -1;
+            m_ChangeDir = -1;
         }
         if (Input.GetKeyDown(KeyCode.D))
         {
-            IsChangeDir = 1;
+            m_ChangeDir = 1;
         }
     }
 
     private void OnDashComplete()
     {
-        if (IsChangeDir != 0)
+        if (m_ChangeDir != 0)
         {
-            Role.SetRoleDir(IsChangeDir);
+            Role.SetRoleDir(m_ChangeDir);
         }
         Role.ChangeState(E_AniState.Idle);
     }

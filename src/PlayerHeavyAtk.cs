@@ -23,13 +23,13 @@ public class PlayerHeavyAtk : RoleState
     {
         // Power is read once on entry; later changes during the swing don't alter the effect
         // shown.
-        int hitnum = PlayerRole.Instance.GetCurPower();
+        int power = PlayerRole.Instance.GetCurPower();
         m_EffShowTimer = new Timer(AtkEffShowTime);
        
 
         
         m_EffShowTimer.OnComplete(() => {
-            (Role as PlayerRole).ShowAtkEff(hitnum);
+            (Role as PlayerRole).ShowAtkEff(power);
             UIManager.Instance.GetFightPanel().ShowPowerImg(0);
         });
         m_EffShowTimer.Start();

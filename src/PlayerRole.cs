@@ -699,7 +699,7 @@ public class PlayerRole : RoleBase
     /// Full reset for a new run. HP goes back to 3, the hero is hidden, the score values are
     /// cleared and the skill effect is switched off.
     /// </summary>
-    public void RestRole()
+    public void ResetRole()
     {
         transform.Find("P_WhirlwindLeg").gameObject.SetActive(false);
         Hp = 3;

@@ -57,10 +57,10 @@ public class PlayerSkill : RoleState
             int fartIndex = Random.Range(1, 5);
             SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + fartIndex);
             Transform fart = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
-            float his = ((PlayerRole)Role).GetDir();
+            float dir = ((PlayerRole)Role).GetDir();
             // The effect spawns 0.6 units behind the facing direction.
-            fart.transform.position = transform.position + new Vector3(-0.6f*his, 0, -0.68f);
-            fart.transform.rotation = Quaternion.Euler(0,his == 1 ? 0 : 180, 0);
+            fart.transform.position = transform.position + new Vector3(-0.6f*dir, 0, -0.68f);
+            fart.transform.rotation = Quaternion.Euler(0,dir == 1 ? 0 : 180, 0);
             fart.localScale = Vector3.one;
         });
         // Fart mode is only armed by PlayerWeak. OnSkillEnd clears it again.

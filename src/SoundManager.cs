@@ -19,7 +19,7 @@ public class SoundManager : MonoBehaviour
     /// <summary>
     /// 是否进行淡出删除
     /// </summary>
-    private bool m_StartVolume;
+    private bool m_IsBgFadeOut;
 
     private float m_MainBgRandom = 1f;
     private Timer m_RandomPlayMainBg;
@@ -115,7 +115,7 @@ public class SoundManager : MonoBehaviour
     /// <summary>
     /// 播放音效
     /// </summary>
-    public void PlaySoundAsPath(AudioClip path)
+    public void PlaySoundAsPath(AudioClip clip)
     {
         if (m_IsCanPlayEffSound == false)
             return;
@@ -124,7 +124,7 @@ public class SoundManager : MonoBehaviour
         {
             if (VfxSound[i].isPlaying == false)
             {
-                VfxSound[i].clip = path;
+                VfxSound[i].clip = clip;
                 VfxSound[i].loop = false;
                 VfxSound[i].volume = 1f;
                 VfxSound[i].Play();
@@ -134,7 +134,7 @@ public class SoundManager : MonoBehaviour
         AudioSource sound = gameObject.AddComponent<AudioSource>();
         sound.playOnAwake = false;
         sound.loop = false;
-        sound.clip = path;
+        sound.clip = clip;
 
         VfxSound.Add(sound);
         sound.Play();
@@ -147,15 +147,15 @@ public class SoundManager : MonoBehaviour
     /// <summary>
     /// 播放随机类型的音效
     /// </summary>
-    /// <param name="clip"></param>
-    public void PlayRoundClip(List<AudioClip> clip)
+    /// <param name="clips"></param>
+    public void PlayRandomClip(List<AudioClip> clips)
     {
         if (m_IsCanPlayEffSound == false)
             return;
         // The int overload of Range excludes the max, so any index is valid; an empty list throws.
-        int index = UnityEngine.Random.Range(0, clip.Count);
+        int index = UnityEngine.Random.Range(0, clips.Count);
 
-        PlaySoundAsPath(clip[index]);
+        PlaySoundAsPath(clips[index]);
 
 
     }
@@ -170,7 +170,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void RandomPlayMainBg()
     {
-        m_StartVolume = false;
+        m_IsBgFadeOut = false;
         m_RandomPlayMainBg.Start();
         // The first menu track starts about 0.5 s after this call.
         m_RandomPlayMainBg.SetTimer(0.5f);
@@ -190,7 +190,7 @@ public class SoundManager : MonoBehaviour
         bgSource.clip = Resources.Load<AudioClip>("Sound/kungfuMaster_BGM" + randomNum);
         bgSource.loop = true;
         bgSource.Play();
-        m_StartVolume = false;
+        m_IsBgFadeOut = false;
     }
 
     public void StopBg()
@@ -206,7 +206,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void BgToPlayerDie()
     {
-        m_StartVolume = true;
+        m_IsBgFadeOut = true;
     }
 
 
@@ -237,7 +237,7 @@ public class SoundManager : MonoBehaviour
     private void Update()
     {
         //下降
-        if(m_StartVolume==true)
+        if(m_IsBgFadeOut==true)
         {
             // Exponential fade: each frame moves the volume a deltaTime×2 fraction toward 0, so it
             // approaches silence without reaching it exactly.

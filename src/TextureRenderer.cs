@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class TextureRenderer : MonoBehaviour
 {
-    private Camera c;
+    private Camera m_Camera;
     void Awake()
     {
-        c = gameObject.GetComponent<Camera>();
-        if (c == null)
+        m_Camera = gameObject.GetComponent<Camera>();
+        if (m_Camera == null)
         {
             Debug.LogError("TextureRenderer init fail! (no Camera)");
             enabled = false;
