@@ -23,7 +23,7 @@ public class CommonJump:MonoBehaviour
     {
         m_DestroyTimer = TimerUtil.OnComplete(new Timer(2), () =>
         {
-            Singleton<CreatObjManager>.Instance.DestroyEff(transform.parent.transform);
+            Singleton<CreatObjManager>.Instance.DestroyEff(transform.parent);
         });
     }
 

@@ -19,11 +19,11 @@ public class EnemyLostHp:MonoBehaviour
     private void Awake()
     {
         // Child 0 must hold the sign SpriteRenderer.
-        m_Add = transform.GetChild(0).transform.GetComponent<SpriteRenderer>();
+        m_Add = transform.GetChild(0).GetComponent<SpriteRenderer>();
         m_Ani = transform.GetComponent<Animation>();
         m_DestroyTimer = TimerUtil.OnComplete(new Timer(2), () =>
         {
-            Singleton<CreatObjManager>.Instance.DestroyEff(transform.parent.transform);
+            Singleton<CreatObjManager>.Instance.DestroyEff(transform.parent);
         });
     }
 

@@ -36,7 +36,7 @@ public class EnemyRun : RoleState
         // Z scale of -1 mirrors the enemy when IsTargetDir is true, matching the left-hand move
         // below.
         transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTargetDir() ? -1 : 1);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
         // A hit within 0.6 units ahead means another body blocks the way, so the enemy falls back
         // to Walk.
         if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit, 0.6f))
@@ -55,7 +55,7 @@ public class EnemyRun : RoleState
             PlayAni(E_AniState.Run);
         }
         transform.Translate(((Role as EnemyRoleN).IsTargetDir() ? Vector3.left : Vector3.right) * Time.deltaTime * m_MoveSpeed);
-        RaycastHit hit2 = new RaycastHit();
+        RaycastHit hit2;
         // Checked again after moving, since this frame's step may have closed the gap.
         if (Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit2, 0.6f))
         {

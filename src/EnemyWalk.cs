@@ -29,7 +29,7 @@ public class EnemyWalk : RoleState
     {
         transform.localScale = new Vector3(1f, 1f, (Role as EnemyRoleN).IsTargetDir() ? -1: 1);
         PlayAni(E_AniState.Walk);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
         if (!Physics.Raycast(new Ray(transform.position, Role.GetDirV3()), out hit, 0.6f))
         {
             // Latched: once the way is clear the switch to Run happens even if blocked again

@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
         m_CreatEnemyTimer = TimerUtil.OnComplete(new Timer(m_RandomTimer, true), () => { CreatEnemy(); });
         // Slow motion runs on real time so its own countdown is not stretched by the scale it
         // sets.
-        m_TimeScale = TimerUtil.OnComplete(new Timer(Instance.TimeTime[0], false), () => { Instance.SetGameTimeScale(1); });
+        m_TimeScale = TimerUtil.OnComplete(new Timer(TimeTime[0], false), () => { SetGameTimeScale(1); });
         m_TimeScale.SetUseRealTime();
     }
 

@@ -379,24 +379,24 @@ public class MainPanel : MonoBehaviour {
     /// </summary>
     public void SetBestKillNew(bool show)
     {
-        m_BestKillTrans.transform.Find("New").gameObject.SetActive(show);
+        m_BestKillTrans.Find("New").gameObject.SetActive(show);
     }
     public void SetBestScoreNew(bool show)
     {
-        m_BestScoreTrans.transform.Find("New").gameObject.SetActive(show);
+        m_BestScoreTrans.Find("New").gameObject.SetActive(show);
     }
 
 
     public void SetAddKillNew(bool show)
     {
-        m_AddKillTrans.transform.Find("New").gameObject.SetActive(show);
+        m_AddKillTrans.Find("New").gameObject.SetActive(show);
     }
     public void SetKilotonNew(bool show)
     {
-        m_KilotonTrans.transform.Find("New").gameObject.SetActive(show);
+        m_KilotonTrans.Find("New").gameObject.SetActive(show);
     }
     public void SetComboNew(bool show)
     {
-        m_ComboTrans.transform.Find("New").gameObject.SetActive(show);
+        m_ComboTrans.Find("New").gameObject.SetActive(show);
     }
 }

@@ -25,16 +25,14 @@ public static class MathfUtil
             List<int> temp1 = new List<int>();
             for (int i = 0; i < list1.Count; ++i)
             {
-                int a = list1[i] / 10;
-                temp1.Add(a);
+                temp1.Add(list1[i] / 10);
             }
 
             List<int> temp2 = new List<int>();
 
             for (int i = 0; i < list2.Count; ++i)
             {
-                int a = list2[i] / 10;
-                temp2.Add(a);
+                temp2.Add(list2[i] / 10);
             }
 
             temp2.RemoveAll(it =>{
@@ -286,7 +284,7 @@ public static class MathfUtil
         }
         else
         {
-            return (float)(originalValue - min) / (max - min);
+            return (originalValue - min) / (max - min);
         }
     }
 

@@ -475,7 +475,6 @@ public class PlayerCtrManager : MonoBehaviour
 
     public void PlayerFrontEnemyToFiyHit()
     {
-        int hitNum = m_HitNum;
     }
 
 

@@ -31,8 +31,8 @@ public class PlayerSkill : RoleState
         {
             SkillEff = transform.Find("P_WhirlwindLeg").gameObject;
         }
-            SkillEff.gameObject.SetActive(true);
-        SkillEff.gameObject.transform.position = transform.position + new Vector3(0, EffHight, 0);
+            SkillEff.SetActive(true);
+        SkillEff.transform.position = transform.position + new Vector3(0, EffHight, 0);
         SoundManager.instance.PlaySoundAsPath("Sound/hero/skillKick");
         if (SkillAs == null)
         {
@@ -57,10 +57,10 @@ public class PlayerSkill : RoleState
             int fartIndex = Random.Range(1, 5);
             SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + fartIndex);
             Transform fart = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
-            float dir = ((PlayerRole)Role).GetDir();
+            float dir = Role.GetDir();
             // The effect spawns 0.6 units behind the facing direction.
-            fart.transform.position = transform.position + new Vector3(-0.6f*dir, 0, -0.68f);
-            fart.transform.rotation = Quaternion.Euler(0,dir == 1 ? 0 : 180, 0);
+            fart.position = transform.position + new Vector3(-0.6f*dir, 0, -0.68f);
+            fart.rotation = Quaternion.Euler(0,dir == 1 ? 0 : 180, 0);
             fart.localScale = Vector3.one;
         });
         // Fart mode is only armed by PlayerWeak. OnSkillEnd clears it again.
@@ -74,7 +74,7 @@ public class PlayerSkill : RoleState
     {
         m_FartRandTimer.Stop();
         Role.ChangeState(E_AniState.Idle);
-        SkillEff.gameObject.SetActive(false);
+        SkillEff.SetActive(false);
         PlayerRole.Instance.SetFartSkill(false);
     }
     public override void OnExit()
@@ -87,7 +87,7 @@ public class PlayerSkill : RoleState
     {
         if (SkillEff != null)
         {
-            SkillEff.gameObject.SetActive(false);
+            SkillEff.SetActive(false);
             m_SkillTimer.Stop();
             SkillAs.Stop();
         }

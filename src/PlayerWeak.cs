@@ -16,9 +16,9 @@ public class PlayerWeak : RoleState
         int fartIndex = Random.Range(1, 5);
         SoundManager.instance.PlaySoundAsPath("Sound/hero/fart0" + fartIndex);
         Transform fart = Singleton<CreatObjManager>.Instance.CreatEff("Prefabs/Effects/NewfartEff");
-        float dir = ((PlayerRole)Role).GetDir();
-        fart.transform.position = transform.position + new Vector3(-0.6f * dir, 0, -0.68f);
-        fart.transform.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
+        float dir = Role.GetDir();
+        fart.position = transform.position + new Vector3(-0.6f * dir, 0, -0.68f);
+        fart.rotation = Quaternion.Euler(0, dir == 1 ? 0 : 180, 0);
         fart.localScale = Vector3.one;
         // Arms fart mode for the next skill cast.
         PlayerRole.Instance.SetFartSkill(true);

@@ -98,7 +98,7 @@ public class SaveManager : Singleton<SaveManager>
     public void SaveMusicBg(bool isOpen)
     {
         // A bool is stored as 1 or 0; any other stored value reads back as false.
-        PlayerPrefs.SetInt("HandMaster_MusicBg", (isOpen==true)?1:0);
+        PlayerPrefs.SetInt("HandMaster_MusicBg", isOpen ? 1 : 0);
     }
    
     /// <summary>
@@ -114,7 +114,7 @@ public class SaveManager : Singleton<SaveManager>
         }
         else
         {
-            return (PlayerPrefs.GetInt("HandMaster_MusicBg") == 1) ? true : false;
+            return PlayerPrefs.GetInt("HandMaster_MusicBg") == 1;
 
         }
     }
@@ -123,7 +123,7 @@ public class SaveManager : Singleton<SaveManager>
     /// </summary>
     public void SaveMusicEff(bool isOpen)
     {
-        PlayerPrefs.SetInt("HandMaster_MusicEff", (isOpen == true) ? 1 : 0);
+        PlayerPrefs.SetInt("HandMaster_MusicEff", isOpen ? 1 : 0);
     }
     /// <summary>
     /// 读取特效声
@@ -138,7 +138,7 @@ public class SaveManager : Singleton<SaveManager>
         }
         else
         {
-           return (PlayerPrefs.GetInt("HandMaster_MusicEff") == 1) ? true : false;
+           return PlayerPrefs.GetInt("HandMaster_MusicEff") == 1;
 
         }
     }

@@ -71,7 +71,6 @@ public class UIScore:MonoBehaviour
         gameObject.SetActive(true);
         m_Ani.Play("numAdd");
         transform.SetAsLastSibling();
-        ScoreManager.Instance.GetCurShowScore();
         int dif = m_TargetNum.ToString().Length - Number.Count;
         if (dif > 0)
         {
