@@ -138,9 +138,9 @@ public static class MathfUtil
     /// 获取两线的交点，无交点返回0，平行 共线返回-1
     /// AB为一条线，CD为一条
     /// </summary>
-    public static int GetIntersection(Vector3 a, Vector3 b, Vector3 c, Vector3 d, out Vector3 contractPoint)
+    public static int GetIntersection(Vector3 a, Vector3 b, Vector3 c, Vector3 d, out Vector3 intersection)
     {
-        contractPoint = new Vector3(0, 0);
+        intersection = new Vector3(0, 0);
         if (Mathf.Abs(b.y - a.y) + Mathf.Abs(b.x - a.x) + Mathf.Abs(d.y - c.y) + Mathf.Abs(d.x - c.x) == 0)
         {
             if ((c.x - a.x) + (c.y - a.y) == 0)
@@ -178,18 +178,18 @@ public static class MathfUtil
             return 0;
         }
 
-        contractPoint.x = ((b.x - a.x) * (c.x - d.x) * (c.y - a.y) - c.x * (b.x - a.x) * (c.y - d.y) + a.x * (b.y - a.y) * (c.x - d.x))
+        intersection.x = ((b.x - a.x) * (c.x - d.x) * (c.y - a.y) - c.x * (b.x - a.x) * (c.y - d.y) + a.x * (b.y - a.y) * (c.x - d.x))
             / ((b.y - a.y) * (c.x - d.x) - (b.x - a.x) * (c.y - d.y)); //交点x坐标
 
-        contractPoint.y = ((b.y - a.y) * (c.y - d.y) * (c.x - a.x) - c.y * (b.y - a.y) * (c.x - d.x) + a.y * (b.x - a.x) * (c.y - d.y))
+        intersection.y = ((b.y - a.y) * (c.y - d.y) * (c.x - a.x) - c.y * (b.y - a.y) * (c.x - d.x) + a.y * (b.x - a.x) * (c.y - d.y))
             / ((b.x - a.x) * (c.y - d.y) - (b.y - a.y) * (c.x - d.x)); //交点y坐标
 
         // Each product is <= 0 only when the coordinate lies between the two endpoints, ends
         // included.
-        if ((contractPoint.x - a.x) * (contractPoint.x - b.x) <= 0f
-            && (contractPoint.x - c.x) * (contractPoint.x - d.x) <= 0f
-            && (contractPoint.y - a.y) * (contractPoint.y - b.y) <= 0f
-            && (contractPoint.y - c.y) * (contractPoint.y - d.y) <= 0f)
+        if ((intersection.x - a.x) * (intersection.x - b.x) <= 0f
+            && (intersection.x - c.x) * (intersection.x - d.x) <= 0f
+            && (intersection.y - a.y) * (intersection.y - b.y) <= 0f
+            && (intersection.y - c.y) * (intersection.y - d.y) <= 0f)
         {
             return 1;
         }
@@ -201,9 +201,9 @@ public static class MathfUtil
     /// <summary>
     /// Same as the Vector3 overload, but the point is written as {x, y}.
     /// </summary>
-    public static int GetIntersection(Vector3 a, Vector3 b, Vector3 c, Vector3 d, out float[] contractPoint)
+    public static int GetIntersection(Vector3 a, Vector3 b, Vector3 c, Vector3 d, out float[] intersection)
     {
-        contractPoint = new float[2] { 0, 0 };
+        intersection = new float[2] { 0, 0 };
         if (Mathf.Abs(b.y - a.y) + Mathf.Abs(b.x - a.x) + Mathf.Abs(d.y - c.y) + Mathf.Abs(d.x - c.x) == 0)
         {
             if ((c.x - a.x) + (c.y - a.y) == 0)
@@ -241,16 +241,16 @@ public static class MathfUtil
             return 0;
         }
 
-        contractPoint[0] = ((b.x - a.x) * (c.x - d.x) * (c.y - a.y) - c.x * (b.x - a.x) * (c.y - d.y) + a.x * (b.y - a.y) * (c.x - d.x))
+        intersection[0] = ((b.x - a.x) * (c.x - d.x) * (c.y - a.y) - c.x * (b.x - a.x) * (c.y - d.y) + a.x * (b.y - a.y) * (c.x - d.x))
             / ((b.y - a.y) * (c.x - d.x) - (b.x - a.x) * (c.y - d.y)); //交点x坐标
 
-        contractPoint[1] = ((b.y - a.y) * (c.y - d.y) * (c.x - a.x) - c.y * (b.y - a.y) * (c.x - d.x) + a.y * (b.x - a.x) * (c.y - d.y))
+        intersection[1] = ((b.y - a.y) * (c.y - d.y) * (c.x - a.x) - c.y * (b.y - a.y) * (c.x - d.x) + a.y * (b.x - a.x) * (c.y - d.y))
             / ((b.x - a.x) * (c.y - d.y) - (b.y - a.y) * (c.x - d.x)); //交点y坐标
 
-        if ((contractPoint[0] - a.x) * (contractPoint[0] - b.x) <= 0f
-            && (contractPoint[0] - c.x) * (contractPoint[0] - d.x) <= 0f
-            && (contractPoint[1] - a.y) * (contractPoint[1] - b.y) <= 0f
-            && (contractPoint[1] - c.y) * (contractPoint[1] - d.y) <= 0f)
+        if ((intersection[0] - a.x) * (intersection[0] - b.x) <= 0f
+            && (intersection[0] - c.x) * (intersection[0] - d.x) <= 0f
+            && (intersection[1] - a.y) * (intersection[1] - b.y) <= 0f
+            && (intersection[1] - c.y) * (intersection[1] - d.y) <= 0f)
         {
             return 1;
         }
